@@ -19,6 +19,8 @@ namespace TMPro
             //if it's between 0 and 9, count the spot as validated 
             if (ch >= '0' && ch <= '9')
             {
+                //put the digit in the text at that spot
+                text = text.Insert(pos, ch.ToString());
                 //advance the position to the next spot 
                 pos += 1;
                 return ch;
