@@ -130,10 +130,10 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        /// <summary>With a zero direction: the active circle collider that holds the point, if any.</summary>
+        /// <summary>With a zero direction: the active circle collider that holds the point, the last spawned on top.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => new RaycastHit2D
         {
-            collider = Object.FindObjectsOfType(typeof(CircleCollider2D)).Cast<CircleCollider2D>().FirstOrDefault(c =>
+            collider = Object.FindObjectsOfType(typeof(CircleCollider2D)).Cast<CircleCollider2D>().LastOrDefault(c =>
                 Math.Pow(c.transform.position.x - origin.x, 2) + Math.Pow(c.transform.position.y - origin.y, 2) <= c.radius * c.radius)
         };
     }

@@ -10,9 +10,12 @@ public class TextFieldTests
         string text = "";
         int pos = 0;
 
-        Assert.Equal('7', validator.Validate(ref text, ref pos, '7'));
-        Assert.Equal(1, pos);
+        Assert.Equal('1', validator.Validate(ref text, ref pos, '1'));
+        Assert.Equal('2', validator.Validate(ref text, ref pos, '2'));
         Assert.Equal('\0', validator.Validate(ref text, ref pos, 'a'));
-        Assert.Equal(1, pos);
+        Assert.Equal(2, pos);
+        Assert.Equal('3', validator.Validate(ref text, ref pos, '3'));
+        Assert.Equal("123", text);
+        Assert.Equal(3, pos);
     }
 }
