@@ -125,14 +125,10 @@ public static class Program
             Image bar = ui.currentHealthbar;
             Console.WriteLine($"Health bar: scale {bar.rectTransform.localScale.x:0.00}, colour ({bar.color.r:0.00}, {bar.color.g:0.00}, {bar.color.b:0.00})");
         }
-        Camera camera = Camera.main;
-        float pixelsPerUnit = Screen.height / (2 * camera.orthographicSize);
         foreach (CircleCollider2D target in Object.FindObjectsOfType(typeof(CircleCollider2D)))
         {
-            Vector3 at = target.transform.position;
-            float x = Screen.width / 2f + (at.x - camera.transform.position.x) * pixelsPerUnit;
-            float y = Screen.height / 2f + (at.y - camera.transform.position.y) * pixelsPerUnit;
-            Console.WriteLine($"{target.tag} value {target.GetComponent<Bubble>()?.value.ToString() ?? "-"} at pixel {x:0} {y:0}");
+            Vector3 pixel = Camera.main.WorldToScreenPoint(target.transform.position);
+            Console.WriteLine($"{target.tag} value {target.GetComponent<Bubble>()?.value.ToString() ?? "-"} at pixel {pixel.x:0} {pixel.y:0}");
         }
         if (RenderSettings.skybox)
         {

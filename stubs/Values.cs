@@ -108,10 +108,18 @@ namespace UnityEngine
         /// <summary>Pixel x, y (origin bottom left) to world units; z is the distance from the camera.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            float unitsPerPixel = 2 * orthographicSize / Screen.height;
             Vector3 at = transform.position;
             return new Vector3(at.x + (position.x - Screen.width / 2f) * unitsPerPixel, at.y + (position.y - Screen.height / 2f) * unitsPerPixel, at.z + position.z);
         }
+
+        /// <summary>World units to pixel x, y; z is the distance from the camera.</summary>
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 at = transform.position;
+            return new Vector3(Screen.width / 2f + (position.x - at.x) / unitsPerPixel, Screen.height / 2f + (position.y - at.y) / unitsPerPixel, position.z - at.z);
+        }
+
+        float unitsPerPixel => 2 * orthographicSize / Screen.height;
     }
 
     public class Collider2D : Component

@@ -40,7 +40,7 @@ public class GameTests : Play
         Assert.Equal(1, Stats.streak);
         Assert.False(bubble);
         Assert.Contains("Sound: Pop (pitch", Output);
-        Assert.Contains(Object.FindObjectsOfType(typeof(Transform)), t => ((Transform)t).gameObject.name == "PopEffect");
+        Assert.NotEmpty(Named("PopEffect"));
     }
 
     [Fact]

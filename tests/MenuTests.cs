@@ -12,7 +12,7 @@ public class MenuTests : Play
     {
         var level = Find<LevelManager>();
         Assert.True(level.anim.parameters["fadeIn"]);
-        Assert.Contains(Object.FindObjectsOfType(typeof(Transform)), t => ((Transform)t).gameObject.name == "EnvironmentalStars");
+        Assert.NotEmpty(Named("EnvironmentalStars"));
         Find<AudioManager>().sounds[9].source.Stop();
         Wait(0.02f);
         Assert.Contains("Sound: Song 1", Output);

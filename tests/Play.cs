@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -50,7 +51,7 @@ public abstract class Play
     {
         for (int frame = 0; frame < Math.Round(seconds * 60); frame++)
         {
-            Engine.Frame(FrameTime);
+            Frame();
         }
     }
 
@@ -63,7 +64,7 @@ public abstract class Play
     {
         for (int frame = 0; frame < 6000 && Tagged(tag).Length == 0; frame++)
         {
-            Engine.Frame(FrameTime);
+            Frame();
         }
         Assert.NotEmpty(Tagged(tag));
         Frame();
@@ -79,7 +80,14 @@ public abstract class Play
         return Await(tag);
     }
 
-    /// <summary>Taps the pixel over the object: 192 pixels a unit, the camera at the origin.</summary>
-    protected static void Tap(GameObject target) =>
-        Engine.Click(540 + 192 * target.transform.position.x, 960 + 192 * target.transform.position.y);
+    /// <summary>Taps the pixel over the object.</summary>
+    protected static void Tap(GameObject target)
+    {
+        Vector3 pixel = Camera.main.WorldToScreenPoint(target.transform.position);
+        Engine.Click(pixel.x, pixel.y);
+    }
+
+    /// <summary>The active objects of the scene with that name.</summary>
+    protected static GameObject[] Named(string name) =>
+        Object.FindObjectsOfType(typeof(Transform)).Select(t => ((Transform)t).gameObject).Where(g => g.name == name).ToArray();
 }

@@ -82,7 +82,7 @@ public class RuleTests : Play
         }
         Frame();
         Assert.Equal("6", UI.streakText.text);
-        Assert.Single(Object.FindObjectsOfType(typeof(Transform)), t => ((Transform)t).gameObject.name == "StarEffects");
+        Assert.Single(Named("StarEffects"));
 
         GameObject missed = Await("Bubble");
         Wait(missed.GetComponent<Bubble>().TimeOnScreen + 0.05f);
