@@ -46,7 +46,8 @@ public class Bubble : MonoBehaviour
             uimgr.streakStar.gameObject.SetActive(true);
         }
 
-        StartCoroutine("StreakBounce");
+        // Runs on the UIManager, as this bubble is destroyed below and its coroutines with it.
+        uimgr.StartCoroutine(StreakBounce());
 
         // The integer Random.Range excludes its upper bound, so any PopEffect entry can be picked.
         // The array must not be empty. The effect is removed after 3 seconds.
@@ -64,7 +65,7 @@ public class Bubble : MonoBehaviour
 
         if (stats.streak == 5)
         {
-            uimgr.starEffects.gameObject.SetActive(true);
+            uimgr.SE = Instantiate(uimgr.starEffects, new Vector3(-2.5f, 4.6f, -3f), Quaternion.identity);
             uimgr.streakStar.gameObject.SetActive(true);
         }
 

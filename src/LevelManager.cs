@@ -62,7 +62,6 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     public void OpenWeeklyRewards()
     {
-        audiomgr.Play("UI Button");
         if (WeeklyRewards.gameObject.activeSelf == false)
         {
             audiomgr.Play("UI Button");

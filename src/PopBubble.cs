@@ -111,8 +111,8 @@ public class PopBubble : MonoBehaviour
                 {
                     // Bomb pops always use normal scoring, even during the multiplier.
                     b.GetComponent<Bubble>().BubblePop();
-                    audiomgr.Play("Bomb");
                 }
+                audiomgr.Play("Bomb");
                 Destroy(dart.collider.gameObject);
             }
         }

@@ -88,8 +88,10 @@ public class GameTests : Play
 
         Game.TimeUntilNextSpawn = 0;
         GameObject bubble = Await("Bubble");
+        Stats.streak = 4;
         Tap(bubble);
         Assert.Equal(2 * bubble.GetComponent<Bubble>().value, Stats.score);
+        Assert.True(UI.SE);
 
         Wait(Find<PopBubble>().currentPowerTime + 0.1f);
         Assert.False(UI.x2text.gameObject.activeSelf);
