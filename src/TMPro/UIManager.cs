@@ -145,10 +145,10 @@ public class UIManager : MonoBehaviour
     void UpdateHealthbar()
     {
         //healtbar
-        float waffle = ((float)stats.currentHealth / (float)stats.maxHealth);
-        Vector3 yum = new Vector3(waffle, 1, 1);
+        float healthFraction = ((float)stats.currentHealth / stats.maxHealth);
+        Vector3 targetScale = new Vector3(healthFraction, 1, 1);
 
-        currentHealthbar.rectTransform.localScale = Vector3.Lerp(currentHealthbar.rectTransform.localScale, yum, 2 * Time.deltaTime);
+        currentHealthbar.rectTransform.localScale = Vector3.Lerp(currentHealthbar.rectTransform.localScale, targetScale, 2 * Time.deltaTime);
         healthBarText.text = "HP: " + stats.currentHealth.ToString() + " / " + stats.maxHealth.ToString();
 
         livesText.text = "x " + stats.lives.ToString();
