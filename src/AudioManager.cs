@@ -86,8 +86,7 @@ public class AudioManager : MonoBehaviour
         if (name == "Pop")
         {
             Sound s = Array.Find(sounds, sound => sound.name == name);
-            float pitch = UnityEngine.Random.Range(.7f, 2);
-            s.source.pitch = pitch;
+            s.source.pitch = UnityEngine.Random.Range(.7f, 2);
             s.source.PlayOneShot(s.clip);
         }
         else
