@@ -39,7 +39,7 @@ public class LevelManager : MonoBehaviour
 
 
         // Only the main menu scene, build index 0, plays the intro fade.
-        if (currentScene.buildIndex == 0)
+        if (currentScene.buildIndex == mainmenu)
         {
             anim.SetBool("fadeIn", true);
             StartCoroutine("Intro");
